@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using LiteDB;
 using SimpleUL;
@@ -34,4 +35,16 @@ public class Form1Tests
 		Assert.Equal(new[] { "Brown, Bob", "Jones, Cy", "Smith, Ann" }, Customers(new Form1()));
 	}
 
+	[Fact]
+	public void SynchronizeFillsTheDatabaseFromTheServer()
+	{
+		Store(new[] { "Old", "Row" });
+		File.WriteAllText("customers.tsv", "last_name\tfirst_name\nYoung\tDi\nAdams\tEd\n");
+		new Thread(() => SyncServer.Main(new[] { "customers.tsv" })) { IsBackground = true }.Start();
+		Thread.Sleep(1000);
+		var form = new Form1();
+		form.Show();
+		((Button)form.Controls["btnSync"]).PerformClick();
+		Assert.Equal(new[] { "Adams, Ed", "Young, Di" }, Customers(new Form1()));
+	}
 }

@@ -3,7 +3,9 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.IO;
 using System.Linq;
+using System.Net.Sockets;
 using LiteDB;
 
 namespace iAnywhere.Data.UltraLite
@@ -41,9 +43,33 @@ namespace iAnywhere.Data.UltraLite
 			return new ULCommand { db = db };
 		}
 
+		// Sends UserName and Version to the sync server named in StreamParms ("host=...;port=...";
+		// localhost and 2439 by default), then puts the table it downloads in place of the local one.
 		public void Synchronize()
 		{
-			throw new NotImplementedException();
+			string host = "localhost", port = "2439";
+			foreach (string p in SyncParms.StreamParms.Split(';'))
+				if (p.StartsWith("host=")) host = p.Substring(5);
+				else if (p.StartsWith("port=")) port = p.Substring(5);
+			using (var client = new TcpClient(host, int.Parse(port)))
+			using (var reader = new StreamReader(client.GetStream()))
+			using (var writer = new StreamWriter(client.GetStream()))
+			{
+				writer.WriteLine(SyncParms.UserName);
+				writer.WriteLine(SyncParms.Version);
+				writer.Flush();
+				var table = db.GetCollection(reader.ReadLine());
+				string[] columns = reader.ReadLine().Split('\t');
+				table.DeleteAll();
+				for (string line; (line = reader.ReadLine()) != null; )
+				{
+					var row = new BsonDocument();
+					string[] values = line.Split('\t');
+					for (int i = 0; i < columns.Length; i++)
+						row[columns[i]] = values[i];
+					table.Insert(row);
+				}
+			}
 		}
 	}
 
