@@ -1,5 +1,5 @@
-// Stand-in for the UltraLite.NET provider: only the members SimpleUL calls. The .udb file is a
-// LiteDB database, and each command's text goes to LiteDB unchanged.
+// Stand-in for the database provider SimpleUL uses, with only the members it calls.
+// The .udb file is a LiteDB database, and each command's text goes to LiteDB unchanged.
 using System;
 using System.Collections.Generic;
 using System.Data;
