@@ -48,6 +48,7 @@ namespace SimpleUL
 				{
 					components.Dispose();
 				}
+				ConnUL.Close();
 			}
 			base.Dispose( disposing );
 		}
@@ -106,8 +107,8 @@ namespace SimpleUL
                     ConnUL.DatabaseID = 1000;
                 } else {
                     MessageBox.Show("Database is not available", "Error");
-                    // Exit returns here, so the constructor still goes on to RefreshList.
-                    Application.Exit();
+                    // Application.Exit would do nothing here, before the message loop starts.
+                    Environment.Exit(1);
                 }
 			}
 			catch(Exception tExc)
@@ -123,13 +124,15 @@ namespace SimpleUL
 				{
 	                // retrieve customer names in one text column by concatenating last and first names
 	                tComm.CommandText = "select last_name + ', '+ first_name from customers order by last_name";
-					ULDataReader tRead = tComm.ExecuteReader();
-					// Cleared first so a repeated refresh does not duplicate entries; a failure
-					// mid-read leaves a partial list.
-					comboCustomers.Items.Clear();
-					while (tRead.Read())
+					using (ULDataReader tRead = tComm.ExecuteReader())
 					{
-						comboCustomers.Items.Add(tRead.GetString(0));
+						// Cleared first so a repeated refresh does not duplicate entries; a failure
+						// mid-read leaves a partial list.
+						comboCustomers.Items.Clear();
+						while (tRead.Read())
+						{
+							comboCustomers.Items.Add(tRead.GetString(0));
+						}
 					}
 				}
 			}

@@ -36,6 +36,12 @@ namespace iAnywhere.Data.UltraLite
 			db = new LiteDatabase(new ConnectionString { Filename = dbf, Connection = ConnectionType.Shared });
 		}
 
+		public void Close()
+		{
+			if (db != null) db.Dispose();
+			db = null;
+		}
+
 		public ULCommand CreateCommand()
 		{
 			if (db == null)
@@ -86,12 +92,14 @@ namespace iAnywhere.Data.UltraLite
 		public void Dispose() { }
 	}
 
-	public class ULDataReader
+	public class ULDataReader : IDisposable
 	{
 		internal IEnumerator<BsonValue> rows;
 
 		public bool Read() { return rows.MoveNext(); }
 
 		public string GetString(int i) { return rows.Current.AsDocument.Values.ElementAt(i).AsString; }
+
+		public void Dispose() { rows.Dispose(); }
 	}
 }
